@@ -1,7 +1,6 @@
 using Daedalus.Main;
 using Daedalus.Main.Interfaces;
 using EvriVo.Manager;
-using EvriVo.Manager.Interfaces;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
 using System;
