@@ -209,7 +209,6 @@ namespace EvriVo.Manager.GameBoard
                 if (tilesMatched)
                 {
                     var matchedTiles =_tileSlots.Where(x => x.Value.HasTile).Select(x => x.Value.Tile);
-                    _engine.Disbatch("GameBoard", "All", "TilesMatched", null);
                     DeSelectAllTiles(matchedTiles);
                 }
                 else
