@@ -93,7 +93,7 @@ namespace Daedalus.Main
         /// Runs the board's OnUpdate handlers, then the objects' Update, then a new left mouse
         /// press as a click: a tile clicked in one frame is seen as just selected in the next.
         /// </summary>
-        public virtual void Update(GameTime gameTime)
+        public void Update(GameTime gameTime)
         {
             UpdateArgs updateArgs = new UpdateArgs(gameTime);
             OnUpdate?.Invoke(updateArgs);
