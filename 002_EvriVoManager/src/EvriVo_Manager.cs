@@ -162,16 +162,16 @@ namespace EvriVo.Manager
 
         public override void Draw(GameTime gameTime, SpriteBatch spriteBatch)
         {
-            // The playing area is left of the action bar and above the status bar.
-            int areaWidth = ActualWidth - TileSize, areaHeight = ActualHeight - TileSize;
+            // The logo and the summary are centred over the board.
+            int centreX = HorizontalOffset + BoardHorOffset + BoardColumns * TileSize / 2;
+            int centreY = VerticalOffset + BoardVertOffset + BoardRows * TileSize / 2;
             Rectangle screen = new Rectangle(HorizontalOffset, VerticalOffset, ActualWidth, ActualHeight);
             if (_gameRunning)
                 DrawTexture(spriteBatch, _options.Textures[1], screen, 0f);
             else
             {
                 DrawTexture(spriteBatch, _options.Textures[2], screen, 0f);
-                DrawTexture(spriteBatch, _options.Textures[0], new Rectangle(HorizontalOffset + areaWidth / 2 - TileSize * 2,
-                    VerticalOffset + areaHeight / 2 - TileSize, TileSize * 4, TileSize * 2), 0.1f);
+                DrawTexture(spriteBatch, _options.Textures[0], new Rectangle(centreX - TileSize * 2, centreY - TileSize, TileSize * 4, TileSize * 2), 0.1f);
             }
 
             if (_summary != null)
@@ -183,9 +183,9 @@ namespace EvriVo.Manager
                     string.Format("Level Total {0}", _summary["LevelScore"]),
                     string.Format("Game Score {0}", _summary["Score"])
                 };
-                // Menu top (111), middle (110) and bottom (109), centred over the playing area.
+                // Menu top (111), middle (110) and bottom (109).
                 int width = TileSize * 5, edge = TileSize / 2, middle = _font.LineSpacing * lines.Length;
-                int x = HorizontalOffset + (areaWidth - width) / 2, y = VerticalOffset + (areaHeight - middle) / 2;
+                int x = centreX - width / 2, y = centreY - middle / 2;
                 DrawTexture(spriteBatch, _options.Textures[111], new Rectangle(x, y - edge, width, edge), 0.95f);
                 DrawTexture(spriteBatch, _options.Textures[110], new Rectangle(x, y, width, middle), 0.95f);
                 DrawTexture(spriteBatch, _options.Textures[109], new Rectangle(x, y + middle, width, edge), 0.95f);
