@@ -135,9 +135,10 @@ namespace EvriVo.Tests
                 using GameSession game = new GameSession();
                 game.ClickButton(0);
                 int reshuffles = game.Sent("Reshuffle").Count;
-                List<string> before = game.Slots.OrderBy(x => x.Key.Y).ThenBy(x => x.Key.X).Select(x => x.Value.Tile.TileType).ToList();
+                List<string> Faces() => game.Slots.OrderBy(x => x.Key.Y).ThenBy(x => x.Key.X).Select(x => x.Value.Tile.TileType).ToList();
+                List<string> before = Faces();
                 game.ClickButton(1);
-                List<string> after = game.Slots.OrderBy(x => x.Key.Y).ThenBy(x => x.Key.X).Select(x => x.Value.Tile.TileType).ToList();
+                List<string> after = Faces();
                 Assert.NotEqual(before, after);
                 Assert.Equal(before.OrderBy(x => x), after.OrderBy(x => x));
 
