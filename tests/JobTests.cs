@@ -276,37 +276,28 @@ namespace EvriVo.Tests
             });
         }
 
-        /// <summary>
-        /// What the engine would hand the save manager: an object that saves its own state.
-        /// </summary>
-        public class SaveableProbe : GameObject, Daedalus.Main.SaveGame.ISaveable
-        {
-            public SaveableProbe(IDaedalusLayer layer) : base(layer)
-            {
-            }
-
-            public string Name => "Probe";
-            public string State = "";
-            public string Save() => State;
-            public void Load(string data) => State = data;
-        }
-
         [Fact]
         public void SavedGamesAreWrittenListedAndLoadedByName()
         {
             GameThread.Run(() =>
             {
                 using GameSession game = new GameSession();
-                SaveableProbe probe = game.Manager.Factory.CreateObject<SaveableProbe>(null);
-                probe.State = "level 3";
                 SaveManager saves = (SaveManager)game.Options.SaveManager;
                 try
                 {
+                    game.ClickButton(0);
+                    game.Match(game.FindMatch());
+                    int score = game.Options.Levels[0].TilePoints;
+                    Assert.Equal(score, StatusBarValue(game, "_score"));
                     saves.SaveGame("jobtest");
                     Assert.Contains("jobtest", saves.ListSavedGames());
-                    probe.State = "";
+
+                    // The clock runs out and a new game starts from nothing.
+                    game.Tick(200);
+                    game.ClickButton(0);
+                    Assert.Equal(0, StatusBarValue(game, "_score"));
                     saves.LoadGame("jobtest");
-                    Assert.Equal("level 3", probe.State);
+                    Assert.Equal(score, StatusBarValue(game, "_score"));
                     Assert.Throws<ArgumentException>(() => saves.LoadGame("nosuchgame"));
                 }
                 finally

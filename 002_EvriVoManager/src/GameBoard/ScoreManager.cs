@@ -1,4 +1,6 @@
 using Daedalus.Main;
+using Daedalus.Main.SaveGame;
+using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -9,7 +11,7 @@ namespace EvriVo.Manager.GameBoard
     /// Keeps a per-level score and a running game score, and reports them in ScoreUpdated and
     /// ScoreSummary messages.
     /// </summary>
-    public class ScoreManager : GameObject
+    public class ScoreManager : GameObject, ISaveable
     {
         const int _defaultTimeBonus = 10;
         const int _defaultMatchPoints = 10;
@@ -21,6 +23,24 @@ namespace EvriVo.Manager.GameBoard
 
         public ScoreManager(EvriVo_Manager engine) : base(engine)
         {
+        }
+
+        public string Name { get { return "ScoreManager"; } }
+
+        public string Save()
+        {
+            return JsonConvert.SerializeObject(new Dictionary<string, int>() { { "CurScore", _curScore }, { "GameScore", _gameScore }, { "CurMatchCount", _curMatchCount }, { "CurTimeBonus", _curTimeBonus }, { "CurMatchPoints", _curMatchPoints } });
+        }
+
+        public void Load(string data)
+        {
+            Dictionary<string, int> counters = JsonConvert.DeserializeObject<Dictionary<string, int>>(data);
+            _curScore = counters["CurScore"];
+            _gameScore = counters["GameScore"];
+            _curMatchCount = counters["CurMatchCount"];
+            _curTimeBonus = counters["CurTimeBonus"];
+            _curMatchPoints = counters["CurMatchPoints"];
+            _engine.Disbatch("ScoreManager", "All", "ScoreUpdated", new Dictionary<string, object>() { { "Score", _gameScore } });
         }
 
         public override void Message(MessageArgs msgArgs)
