@@ -46,6 +46,7 @@ namespace EvriVo.Tests
                 Assert.Equal(game.TextureColour(0), game.PixelAt(frame, BoardCentre));
                 Assert.Equal(game.TextureColour(107), game.PixelAt(frame, new Point(700, 470)));
                 Assert.Equal(game.TextureColour(108), game.PixelAt(frame, new Point(790, 400)));
+                Assert.Equal(game.TextureColour(5), game.PixelAt(frame, new Point(768, 32)));
                 Assert.Contains(game.PixelAt(frame, new Point(768, 160)), new[] { game.TextureColour(9), game.TextureColour(10) });
             });
         }
@@ -84,6 +85,16 @@ namespace EvriVo.Tests
                 Assert.Single(game.Manager.Factory.FindGameObjectsByType<Connector>());
                 Assert.Single(game.Sent("TilesMatched"));
                 Assert.Equal(game.Options.Levels[0].TilePoints, StatusBarValue(game, "_score"));
+
+                // A straight line from a cell outside the board reaches the centre of the cell it ends in.
+                Rectangle Line(int fromX, int fromY, int toX, int toY) => GameSession.Field<List<Rectangle>>(game.Manager.Factory.CreateObject<Connector>(new Dictionary<string, object>()
+                    { { "Texture", "DarkGray" }, { "Path", new List<Vector2> { new Vector2(fromX, fromY), new Vector2(toX, toY) } } }), "_drawablePath").Single();
+                int cols = game.Manager.BoardColumns, rows = game.Manager.BoardRows, tile = game.Manager.TileSize;
+                int left = game.Manager.HorizontalOffset + game.Manager.BoardHorOffset, top = game.Manager.VerticalOffset + game.Manager.BoardVertOffset;
+                Assert.True(Line(-1, 0, 2, 0).Right > left + 2 * tile + tile / 2);
+                Assert.True(Line(cols, 0, cols - 3, 0).Right > left + cols * tile);
+                Assert.True(Line(0, -1, 0, 2).Bottom > top + 2 * tile + tile / 2);
+                Assert.True(Line(0, rows - 3, 0, rows).Bottom > top + rows * tile);
 
                 game.Tick(0.2);
                 game.Tick();

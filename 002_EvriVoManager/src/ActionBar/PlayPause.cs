@@ -59,7 +59,7 @@ namespace EvriVo.Manager.ActionBar
             }
             else
             {
-                if (_btnDown)
+                if (!_btnDown)
                     drawArgs.SpriteBatch.Draw(_playNorm, _clickArea, null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, Z);
                 else
                     drawArgs.SpriteBatch.Draw(_playDown, _clickArea, null, Color.White, 0.0f, Vector2.Zero, SpriteEffects.None, Z);

@@ -164,26 +164,26 @@ namespace EvriVo.Manager.GameBoard
         }
 
         /// <summary>
-        /// Segments that start left of the board and are at least one tile long are cut to 0.7
-        /// tile. Segments running past the right edge are cut to 0.65 tile. With tile 64 that is 44
-        /// px, reaching past the first tile centre, or 41 px, ending about 1 px beyond the capped
-        /// edge point.
+        /// Segments that start left of the board and are at least one tile long have their first
+        /// tile cut to 0.7 tile. Segments running past the right edge have their last tile cut to
+        /// 0.65 tile. With tile 64 a one-tile segment is 44 px, reaching past the first tile centre,
+        /// or 41 px, ending about 1 px beyond the capped edge point.
         /// </summary>
         protected float CapWidth(float value, float x)
         {
             if (x < _horOffset && value >= _tileSize)
-                return (int)(_tileSize * 0.7);
+                return value - _tileSize + (int)(_tileSize * 0.7);
             if (x + value > _horOffset + (_MaxColumns * _tileSize))
-                return (int)(_tileSize * 0.65);
+                return value - _tileSize + (int)(_tileSize * 0.65);
             return value;
         }
 
         protected float CapHeight(float value, float y)
         {
             if (y < _vertOffset && value >= _tileSize)
-                return (int)(_tileSize * 0.7);
+                return value - _tileSize + (int)(_tileSize * 0.7);
             if (y + value > _vertOffset + (_MaxRows * _tileSize))
-                return (int)(_tileSize * 0.65);
+                return value - _tileSize + (int)(_tileSize * 0.65);
             return value;
         }
 

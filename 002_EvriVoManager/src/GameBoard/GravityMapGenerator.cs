@@ -150,10 +150,10 @@ namespace EvriVo.Manager.Gameboard
                 //if we are back where we started then we have an infinte loop
                 if (checkedNodes.Contains(oNode))
                 {
-                    // This cuts the cycle at the cell before the revisit. The walk then goes round
-                    // the cycle, hits this NONE cell and stops.
+                    // This cuts the cycle at the cell before the revisit, and the walk stops there.
                     map[(int)pNode.Value.X][(int)pNode.Value.Y] = GravityDirection.NONE;
                     isInfinite = true;
+                    break;
                 }
                 // Go again
                 pNode = oNode;
