@@ -41,7 +41,7 @@ namespace EvriVo.Tests
             {
                 foreach (ITileSlot slot in _tileSlots.Values)
                     slot.Gravity = map.GetDirection(slot.Position);
-                PreformGravity();
+                PerformGravity();
                 return Enumerable.Range(0, _rows).Select(r => new string(Enumerable.Range(0, _cols)
                     .Select(c => _tileSlots[new Vector2(c, r)].Tile is ITile tile ? _letters[tile] : '.').ToArray())).ToArray();
             }

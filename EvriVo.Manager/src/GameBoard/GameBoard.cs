@@ -214,25 +214,25 @@ namespace EvriVo.Manager.GameBoard
                 else
                 {
                     // No match this frame, so the newly picked tile only plays its own sound.
-                    ITile badTile = _tileSlots.Where(x => x.Value?.Tile?.JustSelected == true)
+                    ITile justSelectedTile = _tileSlots.Where(x => x.Value?.Tile?.JustSelected == true)
                                               .Select(x => x.Value).FirstOrDefault()?.Tile;
-                    if(badTile != null)
+                    if(justSelectedTile != null)
                     {
-                        _engine.SoundBank.PlaySound(badTile.SoundFX, 1f, 0, 0);
+                        _engine.SoundBank.PlaySound(justSelectedTile.SoundFX, 1f, 0, 0);
                     }
                 }
 
                 //Poof Removal Phase
-                List<ITileSlot> tileSlots = _tileSlots.Where(x => x.Value.HasTile && x.Value.Tile is IPoof).Select(x => x.Value).ToList();
-                List<ITileSlot> poofSlots = tileSlots.Where(x => ((IPoof)x.Tile).IsPoofComplete).ToList();
+                List<ITileSlot> poofSlots = _tileSlots.Where(x => x.Value.HasTile && x.Value.Tile is IPoof).Select(x => x.Value).ToList();
+                List<ITileSlot> completePoofSlots = poofSlots.Where(x => ((IPoof)x.Tile).IsPoofComplete).ToList();
                 // Gravity and the move check run only on frames where a poof was removed.
-                anyPoofsComplete = DestroyPoofs(poofSlots);
+                anyPoofsComplete = DestroyPoofs(completePoofSlots);
 
                 //There should only be this many tiles now minus any poof that is still going
                 if (anyPoofsComplete)
                 {
                     //Handle gravity
-                    PreformGravity();
+                    PerformGravity();
                     while (!CheckForValidMoves())
                     {
                         ReShuffle();
@@ -310,7 +310,7 @@ namespace EvriVo.Manager.GameBoard
             return anyPoofsComplete;
         }
 
-        protected void PreformGravity()
+        protected void PerformGravity()
         {
             bool anyFalls = true;
             // Repeat whole passes until none moves a tile. Within one pass a tile can land in a
@@ -358,13 +358,13 @@ namespace EvriVo.Manager.GameBoard
                 else
                 {
                     _timeElapsed = _timeElapsed + gameTime.ElapsedGameTime;
-                    int x = (int)_timeElapsed.Value.TotalSeconds;
+                    int elapsedSeconds = (int)_timeElapsed.Value.TotalSeconds;
                     // This broadcasts once per whole-second change. With a 60-second limit and
-                    // 12.7 seconds elapsed, x is 12 and TimeLeft is 48.
-                    if (x != _lastBroadcastTime)
+                    // 12.7 seconds elapsed, elapsedSeconds is 12 and TimeLeft is 48.
+                    if (elapsedSeconds != _lastBroadcastTime)
                     {
-                        _lastBroadcastTime = x;
-                        _engine.Disbatch("GameBoard", "All", "TimeChanged", new Dictionary<string, object>() { { "TimeLeft", _timeLimit - x } });
+                        _lastBroadcastTime = elapsedSeconds;
+                        _engine.Disbatch("GameBoard", "All", "TimeChanged", new Dictionary<string, object>() { { "TimeLeft", _timeLimit - elapsedSeconds } });
                     }
                 }
             }

@@ -38,7 +38,7 @@ namespace EvriVo.Manager.Gameboard
         {
             LevelDetails ret = new LevelDetails
             {
-                GravityMap = CreateGraviyMap(),
+                GravityMap = CreateGravityMap(),
                 Faces = PickFaces(),
                 TimeLimit = _rnd.Next(70, 201)
             };
@@ -75,7 +75,7 @@ namespace EvriVo.Manager.Gameboard
         /// The map is indexed [col][row], and its size must match _cols and _rows, because
         /// GetNextTile bounds-checks against those.
         /// </summary>
-        private IGravityMap CreateGraviyMap()
+        private IGravityMap CreateGravityMap()
         {
             //the diamond is two dim array of GravityDirections: left, right, up or down.
             GravityDirection[][] gravityDiag = new GravityDirection[_cols][];
@@ -141,24 +141,24 @@ namespace EvriVo.Manager.Gameboard
         {
             bool isInfinite = false;
 
-            Vector2? oNode = GetNextTile(map, col, row);
-            Vector2? pNode = new Vector2(col, row);
-            List<Vector2?> checkedNodes = new List<Vector2?> { pNode };
+            Vector2? nextNode = GetNextTile(map, col, row);
+            Vector2? curNode = new Vector2(col, row);
+            List<Vector2?> checkedNodes = new List<Vector2?> { curNode };
 
-            while (oNode.HasValue)
+            while (nextNode.HasValue)
             {
                 //if we are back where we started then we have an infinte loop
-                if (checkedNodes.Contains(oNode))
+                if (checkedNodes.Contains(nextNode))
                 {
                     // This cuts the cycle at the cell before the revisit, and the walk stops there.
-                    map[(int)pNode.Value.X][(int)pNode.Value.Y] = GravityDirection.NONE;
+                    map[(int)curNode.Value.X][(int)curNode.Value.Y] = GravityDirection.NONE;
                     isInfinite = true;
                     break;
                 }
                 // Go again
-                pNode = oNode;
-                checkedNodes.Add(pNode);
-                oNode = GetNextTile(map, (int)oNode.Value.X, (int)oNode.Value.Y);
+                curNode = nextNode;
+                checkedNodes.Add(curNode);
+                nextNode = GetNextTile(map, (int)nextNode.Value.X, (int)nextNode.Value.Y);
             }
             return isInfinite;
         }

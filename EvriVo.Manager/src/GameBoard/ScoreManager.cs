@@ -69,7 +69,7 @@ namespace EvriVo.Manager.GameBoard
                 _curMatchCount++;
                 _curScore += _curMatchPoints;
                 _gameScore += _curMatchPoints;
-                _engine.Disbatch("ScoremManager", "All", "ScoreUpdated", new Dictionary<string, object>() { { "Score", _gameScore } });
+                _engine.Disbatch("ScoreManager", "All", "ScoreUpdated", new Dictionary<string, object>() { { "Score", _gameScore } });
             }
 
             // The messages above need no arguments; the ones below read Args, so an empty Args
@@ -80,11 +80,11 @@ namespace EvriVo.Manager.GameBoard
             if (msgArgs.From == "GameBoard" && msgArgs.Title == "GameOver")
             {
                 GameOverState state = (GameOverState)msgArgs.Args["GameOverState"];
-                int timeRemainig = (int)msgArgs.Args["TimeRemaining"];
+                int timeRemaining = (int)msgArgs.Args["TimeRemaining"];
 
                 // The bonus is paid per remaining second: 30 s at bonus 10 adds 300, and with a
                 // level score of 80 the summary reports LevelScore 380.
-                int timeScore = _curTimeBonus * timeRemainig;
+                int timeScore = _curTimeBonus * timeRemaining;
 
                 _gameScore += timeScore;
                 _engine.Disbatch("ScoreManager", "All", "ScoreUpdated", new Dictionary<string, object>() { { "Score", _gameScore } });

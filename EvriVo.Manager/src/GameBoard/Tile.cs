@@ -19,7 +19,7 @@ namespace EvriVo.Manager.GameBoard
         /// Starts as OVER, so the tile draws nothing until a GameStateChanged message arrives.
         /// </summary>
         GameState _curGameState = GameState.OVER;
-        public const string ARG_Textrue = "Texture";
+        public const string ARG_Texture = "Texture";
         public Vector2 Position { get; set; }
 
         public bool Selected { get; protected set; }
@@ -49,7 +49,7 @@ namespace EvriVo.Manager.GameBoard
         {
             base.Initialize(args);
 
-            _texture = Configurable.InitTexture(args, ARG_Textrue, _engine);
+            _texture = Configurable.InitTexture(args, ARG_Texture, _engine);
             _vertOffset = _engine.VerticalOffset;
             _horOffset = _engine.HorizontalOffset;
             _tileSize = (_engine as EvriVo_Manager).TileSize;
