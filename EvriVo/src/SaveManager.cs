@@ -23,16 +23,15 @@ namespace EvriVo
             var files = System.IO.Directory.GetFiles(currentDir);
             // Only names ending in lowercase ".sav" are listed, without the extension, so they can
             // be passed straight back to SaveGame or LoadGame.
-            var saveFiles = files.Where(x => x.EndsWith(".sav")).Select(x => System.IO.Path.GetFileNameWithoutExtension(x)).ToArray();
-            return saveFiles;
+            return files.Where(x => x.EndsWith(".sav")).Select(x => System.IO.Path.GetFileNameWithoutExtension(x)).ToArray();
         }
 
         public void SaveGame(string saveName)
         {
             if (_layer == null) throw new Exception("SaveManager not initialized.");
 
-            var componentsToSave = _layer.Factory.FindComponentsOfType<ISaveable>().Select(x => x as ISaveable);
-            var gameObjectsToSave = _layer.Factory.FindGameObjectsByType<ISaveable>().Select(x => x as ISaveable);
+            var componentsToSave = _layer.Factory.FindComponentsOfType<ISaveable>();
+            var gameObjectsToSave = _layer.Factory.FindGameObjectsByType<ISaveable>();
             componentsToSave = componentsToSave.Concat(gameObjectsToSave);
 
             Dictionary<string, string> saveData = new Dictionary<string,string>();
@@ -61,8 +60,8 @@ namespace EvriVo
             // listing scans.
             if (!System.IO.File.Exists(fileName)) throw new ArgumentException(string.Format("Tried to load unknown save game '{0}'",saveName));
 
-            var saveable = _layer.Factory.FindComponentsOfType<ISaveable>().Select(x => x as ISaveable);
-            saveable = saveable.Concat(_layer.Factory.FindGameObjectsByType<ISaveable>().Select(x => x as ISaveable));
+            var saveable = _layer.Factory.FindComponentsOfType<ISaveable>();
+            saveable = saveable.Concat(_layer.Factory.FindGameObjectsByType<ISaveable>());
 
 
 

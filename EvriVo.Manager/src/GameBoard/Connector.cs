@@ -53,7 +53,7 @@ namespace EvriVo.Manager.GameBoard
             _MaxColumns = engine.BoardColumns;
             _MaxRows = engine.BoardRows;
 
-            _tileSize = ((EvriVo_Manager)_engine).TileSize;
+            _tileSize = engine.TileSize;
             _vertOffset = _engine.VerticalOffset + engine.BoardVertOffset;
             _horOffset = _engine.HorizontalOffset + engine.BoardHorOffset;
 

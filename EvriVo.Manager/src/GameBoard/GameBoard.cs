@@ -208,8 +208,7 @@ namespace EvriVo.Manager.GameBoard
                 // until the poofs complete, which keeps the game-over check from winning early.
                 if (tilesMatched)
                 {
-                    var matchedTiles =_tileSlots.Where(x => x.Value.HasTile).Select(x => x.Value.Tile);
-                    DeSelectAllTiles(matchedTiles);
+                    DeSelectAllTiles(_tileSlots.Where(x => x.Value.HasTile).Select(x => x.Value.Tile));
                 }
                 else
                 {
@@ -264,10 +263,8 @@ namespace EvriVo.Manager.GameBoard
                     //create two poofs
                     Dictionary<string, Object> poofArgs = new Dictionary<string, object>() { { "TimeCreated", gameTime.TotalGameTime },
                                                                                             { "ZLayer", .51f}};
-                    ITile t1 = _engine.Factory.CreateObject<Poof>(poofArgs);
-                    selectedSlots[0].SetTile(t1);
-                    ITile t2 = _engine.Factory.CreateObject<Poof>(poofArgs);
-                    selectedSlots[1].SetTile(t2);
+                    selectedSlots[0].SetTile(_engine.Factory.CreateObject<Poof>(poofArgs));
+                    selectedSlots[1].SetTile(_engine.Factory.CreateObject<Poof>(poofArgs));
 
                     poofArgs.Clear();
                     poofArgs.Add("Texture", "DarkGray");
@@ -451,9 +448,7 @@ namespace EvriVo.Manager.GameBoard
             // though it holds a tile.
             if (start == end)
             {
-                var k = new List<Vector2>();
-                k.Add(start);
-                return k;
+                return new List<Vector2> { start };
             }
 
             // The start cell holds the first tile itself, so it is only treated as a blocker once

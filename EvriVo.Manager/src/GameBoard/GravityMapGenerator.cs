@@ -36,14 +36,12 @@ namespace EvriVo.Manager.Gameboard
 
         public LevelDetails CreateLevel()
         {
-            LevelDetails ret = new LevelDetails
+            return new LevelDetails
             {
                 GravityMap = CreateGravityMap(),
                 Faces = PickFaces(),
                 TimeLimit = _rnd.Next(70, 201)
             };
-
-            return ret;
         }
 
         /// <summary>
@@ -107,8 +105,7 @@ namespace EvriVo.Manager.Gameboard
             CheckForInfinite(gravityDiag);
 
             //return the gravitymap
-            GravityMapFullMap map = new GravityMapFullMap(gravityDiag);
-            return map;
+            return new GravityMapFullMap(gravityDiag);
         }
 
         /// <summary>

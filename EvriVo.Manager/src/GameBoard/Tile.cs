@@ -68,9 +68,7 @@ namespace EvriVo.Manager.GameBoard
 
             // The last character is dropped and the rest lowercased, so "Grin2" gives
             // "sfx\\face\\grin".
-            string soundPath = string.Format("sfx\\face\\{0}", text.ToLower().Substring(0, text.Length-1));
-
-            SoundFX = soundPath;
+            SoundFX = string.Format("sfx\\face\\{0}", text.ToLower().Substring(0, text.Length-1));
         }
 
         public override void Draw(DrawArgs drawArgs)
