@@ -88,10 +88,10 @@ namespace EvriVo.Manager.GameBoard
                 switch (direction)
                 {
                     case 'u':
-                        // The -2 offset with width 4 centres the line on the tile centre. With
+                        // Shifting by _connectorWidth, half the line's width, centres it on the tile centre. With
                         // tile 64 and no offsets, going up from (2,5) to (2,3) gives a rect at
                         // (158, 224) of size 4 x 128.
-                        x = CapXPos(p2.X) * _tileSize + _horOffset - 2 + (_tileSize / 2);
+                        x = CapXPos(p2.X) * _tileSize + _horOffset - _connectorWidth + (_tileSize / 2);
                         width = _connectorWidth * 2;
                         y = CapYPos(p2.Y) * _tileSize + _vertOffset + (_tileSize / 2);
                         height = CapHeight((p1.Y - p2.Y) * _tileSize, y);
@@ -100,12 +100,12 @@ namespace EvriVo.Manager.GameBoard
                     case 'r':
                         x = CapXPos(p1.X) * _tileSize + _horOffset + (_tileSize / 2);
                         width = CapWidth((p2.X - p1.X) * _tileSize, x);
-                        y = CapYPos(p1.Y) * _tileSize + _vertOffset - 2 + (_tileSize / 2);
+                        y = CapYPos(p1.Y) * _tileSize + _vertOffset - _connectorWidth + (_tileSize / 2);
                         height = _connectorWidth * 2;
                         rect = new Rectangle((int)x, (int)y, (int)width, (int)height);
                         break;
                     case 'd':
-                        x = CapXPos(p1.X) * _tileSize + _horOffset - 2 + (_tileSize / 2);
+                        x = CapXPos(p1.X) * _tileSize + _horOffset - _connectorWidth + (_tileSize / 2);
                         width = _connectorWidth * 2;
                         y = CapYPos(p1.Y) * _tileSize + _vertOffset + (_tileSize / 2);
                         height = CapHeight((p2.Y - p1.Y) * _tileSize, y);
@@ -114,7 +114,7 @@ namespace EvriVo.Manager.GameBoard
                     case 'l':
                         x = CapXPos(p2.X) * _tileSize + _horOffset + (_tileSize / 2);
                         width = CapWidth((p1.X - p2.X) * _tileSize, x);
-                        y = CapYPos(p2.Y) * _tileSize + _vertOffset - 2 + (_tileSize / 2);
+                        y = CapYPos(p2.Y) * _tileSize + _vertOffset - _connectorWidth + (_tileSize / 2);
                         height = _connectorWidth * 2;
                         rect = new Rectangle((int)x, (int)y, (int)width, (int)height);
                         break;
