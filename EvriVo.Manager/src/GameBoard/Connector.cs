@@ -88,9 +88,9 @@ namespace EvriVo.Manager.GameBoard
                 switch (direction)
                 {
                     case 'u':
-                        // Shifting by _connectorWidth, half the line's width, centres it on the tile centre. With
-                        // tile 64 and no offsets, going up from (2,5) to (2,3) gives a rect at
-                        // (158, 224) of size 4 x 128.
+                        // Shifting by _connectorWidth, half the line's width, centres it on the
+                        // tile centre. With tile 64 and no offsets, going up from (2,5) to (2,3)
+                        // gives a rect at (158, 224) of size 4 x 128.
                         x = CapXPos(p2.X) * _tileSize + _horOffset - _connectorWidth + (_tileSize / 2);
                         width = _connectorWidth * 2;
                         y = CapYPos(p2.Y) * _tileSize + _vertOffset + (_tileSize / 2);
